@@ -47,10 +47,10 @@ public class HotChick : MonoBehaviour
     private void Update()
     {
 		m_Timer += Time.deltaTime;
-		// DestroyMe only schedules removal, so the rest of this frame still runs.
 		if(m_Timer >= m_RunTimer)
 		{
 			DestroyMe();
+			return;
 		}
 
         this.gameObject.GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
