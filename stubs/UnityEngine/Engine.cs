@@ -51,23 +51,23 @@ namespace UnityEngine {
                     Call(script, "Start");
                 }
             }
-            foreach (MonoBehaviour script in Scripts(objects)) {
-                if (script.m_Started && script.enabled) {
-                    Call(script, "Update");
-                }
-            }
+            Send(objects, "Update");
             Triggers();
             Shown.Clear();
-            foreach (MonoBehaviour script in Scripts(m_Scene.ToArray())) {
-                if (script.enabled) {
-                    Call(script, "OnGUI");
-                }
-            }
+            Send(objects, "OnGUI");
             TakeOutDestroyed();
             m_HeldBefore = new HashSet<string>(Held.Keys);
             if (m_LevelToLoad is int level) {
                 m_LevelToLoad = null;
                 Load(level);
+            }
+        }
+
+        static void Send(GameObject[] objects, string message) {
+            foreach (MonoBehaviour script in Scripts(objects)) {
+                if (script.m_Started && script.enabled) {
+                    Call(script, message);
+                }
             }
         }
 
