@@ -195,7 +195,7 @@ public class Spawner_01 : MonoBehaviour {
 
         for (int i = 0; i < m_NrOfUnits; i++) {
             GameObject _obj = (GameObject)Instantiate(m_Unit);
-            int t_ZoneId = Random.Range(0, m_Zones.Count - 1);
+            int t_ZoneId = Random.Range(0, m_Zones.Count);
             _obj.GetComponent<Unit>().SetZones(m_Zones, t_ZoneId);
             _obj.GetComponent<Unit>().m_IsMoving = true;
         }
@@ -217,7 +217,10 @@ public class Spawner_01 : MonoBehaviour {
 
     void BurnAUnit() {
         GameObject[] units = GameObject.FindGameObjectsWithTag("Unit");
-        int t_Index = Random.Range(0, units.Length - 1);
+        if (units.Length == 0) {
+            return;
+        }
+        int t_Index = Random.Range(0, units.Length);
 
         units[t_Index].GetComponent<Unit>().StartFire();
     }

@@ -37,8 +37,10 @@ public class VendingMachine : MonoBehaviour {
     }
 
     void Explode() {
-        Hero t_Hero = GameObject.FindGameObjectWithTag("Hero").GetComponent<Hero>();
-        t_Hero.m_Speed = 0;
+        if (GameObject.FindGameObjectWithTag("Hero") != null) {
+            Hero t_Hero = GameObject.FindGameObjectWithTag("Hero").GetComponent<Hero>();
+            t_Hero.m_Speed = 0;
+        }
         m_Exploding = true;
     }
 

@@ -162,6 +162,27 @@ public class GameTests {
     }
 
     [Fact]
+    public void Fire_LevelTwosSpawnerSetsAnyUnitAlightAndNoneOnceTheCrowdIsGone() {
+        Start(2);
+        Spawner_02 spawner = GameObject.Find("Spawner").GetComponent<Spawner_02>();
+        MethodInfo burn = typeof(Spawner_02).GetMethod("BurnAUnit", Private);
+        List<Unit> units = Units();
+        foreach (Unit unit in units.Skip(2)) {
+            UnityEngine.Object.Destroy(unit.gameObject);
+        }
+        Program.Run(null, 0, 1);
+        for (int i = 0; i < 10; i++) {
+            burn.Invoke(spawner, null);
+        }
+        Assert.True(units[0].m_OnFire && units[1].m_OnFire);
+
+        UnityEngine.Object.Destroy(units[0].gameObject);
+        UnityEngine.Object.Destroy(units[1].gameObject);
+        Program.Run(null, 0, 1);
+        burn.Invoke(spawner, null);
+    }
+
+    [Fact]
     public void Decoy_PullsItsZonesCrowdThenLetsItGoAndExplodes() {
         Start(1);
         Spawner_01 spawner = GameObject.Find("Spawner").GetComponent<Spawner_01>();

@@ -104,8 +104,9 @@ namespace UnityEngine {
                     Tell(a, b, "OnTriggerEnter");
                 }
             }
+            // As in Unity, a collider that is disabled or destroyed while touching gets no exit.
             foreach ((Collider a, Collider b) in m_Touching) {
-                if (!touching.Contains((a, b)) && a != null && b != null) {
+                if (!touching.Contains((a, b)) && a != null && b != null && a.enabled && b.enabled) {
                     Tell(a, b, "OnTriggerExit");
                 }
             }
