@@ -18,7 +18,7 @@ public class AssignmentBehaviour : MonoBehaviour {
 	void OnTriggerEnter(Collider coll){
 		if (coll.gameObject.GetComponent<Hero> () != null) {
 			if(!GameObject.FindGameObjectWithTag("SafeZone").GetComponent<SafeZoneBehaviour>().m_HeroHasAssignment){
-				GameObject.FindGameObjectWithTag("SafeZone").GetComponent<SafeZoneBehaviour>().HeroTakesAssignemnt();
+				GameObject.FindGameObjectWithTag("SafeZone").GetComponent<SafeZoneBehaviour>().HeroTakesAssignment();
 				Destroy(this.gameObject);
 				GameObject.Find("Radio").GetComponent<Radio>().Bonus();
 			}

@@ -42,7 +42,7 @@ public class Hero : MonoBehaviour
 
    void HandleInput()
     {
-		// Horziontal input
+		// Horizontal input
 		if(Input.GetButton("Horizontal"))
 		{
 			m_Direction.x = Input.GetAxis("Horizontal");

@@ -70,7 +70,7 @@ public class HotChick : MonoBehaviour
 
 		PullEverythingCloser ();
 		
-		HandleAnimtion();
+		HandleAnimation();
 	}
 	
 	bool IsAtTarget(){
@@ -106,7 +106,7 @@ public class HotChick : MonoBehaviour
 		return new Vector3(x, 10, y);
 	}
 	
-	void HandleAnimtion()
+	void HandleAnimation()
     {
 		m_AnimTimer += Time.deltaTime;
 		

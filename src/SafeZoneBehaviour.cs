@@ -63,7 +63,7 @@ public class SafeZoneBehaviour : MonoBehaviour {
 		}
 	}
 	
-	public void HeroTakesAssignemnt(){
+	public void HeroTakesAssignment(){
 		m_HeroHasAssignment = true;
 	}
 	

@@ -28,7 +28,7 @@ public class Teacher : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         Move();
-        HandleAnimtion();
+        HandleAnimation();
 	}
 
     void Move() {
@@ -81,7 +81,7 @@ public class Teacher : MonoBehaviour {
 		return t_Pos;
     }
 
-    void HandleAnimtion() {
+    void HandleAnimation() {
         if (!m_IsMoving) {
             renderer.material.SetTextureOffset("_MainTex", new Vector2(0, 0));
             return;

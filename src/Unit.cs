@@ -56,7 +56,7 @@ public class Unit : MonoBehaviour {
 	void Update () {
         Move();
         HandleStress();
-        HandleAnimtion();
+        HandleAnimation();
         HandleFire();
 	}
 
@@ -188,7 +188,7 @@ public class Unit : MonoBehaviour {
         }
     }
 
-    void HandleAnimtion() {
+    void HandleAnimation() {
         if (!m_IsMoving) {
             renderer.material.SetTextureOffset("_MainTex", new Vector2(0, 0));
             return;
