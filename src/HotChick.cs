@@ -92,7 +92,7 @@ public class HotChick : MonoBehaviour
 	}
 	
 	Vector3 CreateRandomTarget(){
-		int x, y;
+		int x, z;
 		m_PreviousZone = m_CurrentZone;
 		
 		// Get a non blocked neighbour
@@ -100,10 +100,10 @@ public class HotChick : MonoBehaviour
 
 		// The 5-unit margin keeps points inside the zone rect; a rect at x 100 with width 40 gives
 		// x in 105..135. The rect's height maps to world z, and y is fixed at 10.
-		x = (int)Random.Range(m_Zones[m_CurrentZone].GetSize().x + 5, m_Zones[m_CurrentZone].GetSize().x + m_Zones[m_CurrentZone].GetSize().width - 5);
-		y = (int)Random.Range(m_Zones[m_CurrentZone].GetSize().y + 5, m_Zones[m_CurrentZone].GetSize().y + m_Zones[m_CurrentZone].GetSize().height- 5 );
+		x = (int)Random.Range(m_Zones[m_CurrentZone].GetRectangle().x + 5, m_Zones[m_CurrentZone].GetRectangle().x + m_Zones[m_CurrentZone].GetRectangle().width - 5);
+		z = (int)Random.Range(m_Zones[m_CurrentZone].GetRectangle().y + 5, m_Zones[m_CurrentZone].GetRectangle().y + m_Zones[m_CurrentZone].GetRectangle().height- 5 );
 		
-		return new Vector3(x, 10, y);
+		return new Vector3(x, 10, z);
 	}
 	
 	void HandleAnimation()

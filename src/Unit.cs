@@ -92,13 +92,12 @@ public class Unit : MonoBehaviour {
          /// Get Random point in zone
         int x_point, z_point;
 
-        Rect t_Zone = m_Zones[m_CurrentZone].GetSize();
+        Rect t_Zone = m_Zones[m_CurrentZone].GetRectangle();
         x_point = (int)Random.Range(t_Zone.x + 5,
-            (m_Zones[m_CurrentZone].GetSize().x + m_Zones[m_CurrentZone].GetSize().width) - 5);
+            (t_Zone.x + t_Zone.width) - 5);
 
-        t_Zone = m_Zones[m_CurrentZone].GetSize();
         z_point = (int) Random.Range(t_Zone.y + 5,
-            (m_Zones[m_CurrentZone].GetSize().y + m_Zones[m_CurrentZone].GetSize().height) - 5);
+            (t_Zone.y + t_Zone.height) - 5);
 
         return new Vector3(x_point, 10.0f, z_point);
     }

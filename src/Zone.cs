@@ -36,7 +36,7 @@ public class Zone {
         return t_Zone;
     }
 
-    public Rect GetSize() {
+    public Rect GetRectangle() {
         return m_Rectangle;
     }
 }

@@ -109,8 +109,8 @@ public class GameTests {
         Assert.Equal(spawner.m_NrOfUnits, units.Count);
         foreach (Unit unit in units) {
             Vector3 at = unit.transform.position;
-            Assert.Contains(zones, zone => zone.GetSize().x <= at.x && at.x <= zone.GetSize().x + zone.GetSize().width
-                && zone.GetSize().y <= at.z && at.z <= zone.GetSize().y + zone.GetSize().height);
+            Assert.Contains(zones, zone => zone.GetRectangle().x <= at.x && at.x <= zone.GetRectangle().x + zone.GetRectangle().width
+                && zone.GetRectangle().y <= at.z && at.z <= zone.GetRectangle().y + zone.GetRectangle().height);
         }
 
         Vector3[] before = units.Select(unit => unit.transform.position).ToArray();
