@@ -58,7 +58,7 @@ public static class Levels {
         screens.m_Style = new GUIStyle();
         screens.m_CenteredStyle = new GUIStyle();
         screens.m_BriefingStyle = new GUIStyle();
-        screens.m_MenuState = level == 0 ? 0 : 1;
+        screens.m_MenuState = (int)(level == 0 ? Interface.States.BEGIN : Interface.States.INGAME);
         screens.m_MissionBriefing = m_Briefings[level];
 
         Radio radio = new GameObject("Radio").AddComponent<Radio>();

@@ -95,7 +95,7 @@ public class Hero : MonoBehaviour
 	{
 		GameObject interfaceGO = GameObject.Find("Interface");
 
-		interfaceGO.GetComponent<Interface>().SetMenuState(2);
+		interfaceGO.GetComponent<Interface>().SetMenuState((int)Interface.States.DEAD);
 		
 		Instantiate(m_HeroExplosion, this.transform.position,this.transform.rotation);
 		Destroy(this.gameObject);

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class Interface : MonoBehaviour
 {
-	enum States
+	public enum States
 	{
 		BEGIN,
 		INGAME,
@@ -25,7 +25,7 @@ public class Interface : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Holds States values cast to int; for example, Hero passes 2 for DEAD.
+	/// Holds States values cast to int; for example, Hero passes DEAD.
 	/// </summary>
 	public int m_MenuState;
 	public string m_MissionBriefing;

@@ -20,7 +20,7 @@ public class Teleporter : MonoBehaviour {
             }
 
             if (m_Level == 2) {
-                GameObject.Find("Interface").GetComponent<Interface>().SetMenuState(3);
+                GameObject.Find("Interface").GetComponent<Interface>().SetMenuState((int)Interface.States.CREDITS);
             }
         }
     }

@@ -308,7 +308,7 @@ public class GameTests {
     [Fact]
     public void Credits_ScrollUpAndStopAndEnterGoesToTheTitle() {
         Start(2);
-        GameObject.Find("Interface").GetComponent<Interface>().SetMenuState(3);
+        GameObject.Find("Interface").GetComponent<Interface>().SetMenuState((int)Interface.States.CREDITS);
         Wait(4);
         float y = Engine.Shown[0].rect.y;
         Assert.Equal("Thanks for playing!", Engine.Shown[0].text);
