@@ -158,7 +158,7 @@ public class HotChick : MonoBehaviour
 		foreach (Unit followingUnit in m_FollowingUnits)
 		{
 			followingUnit.m_Target = followingUnit.CreateRandomTarget();
-			followingUnit.m_Speed=Random.Range(40, 80);;
+			followingUnit.m_Speed=Random.Range(40, 80);
 		}
 
 		Vector3 pos = this.gameObject.transform.position;

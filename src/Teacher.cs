@@ -16,8 +16,8 @@ public class Teacher : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         m_Speed = Random.Range(40, 80);
-        int _random = Random.Range(0, m_Materials.Count);
-        this.gameObject.GetComponent<MeshRenderer>().material = m_Materials[_random];
+        int t_Material = Random.Range(0, m_Materials.Count);
+        this.gameObject.GetComponent<MeshRenderer>().material = m_Materials[t_Material];
         m_Pos = 0;
         m_Target = CreateRandomTarget();
 	}

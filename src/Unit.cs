@@ -37,8 +37,8 @@ public class Unit : MonoBehaviour {
         m_StressTolerance = Random.Range(10, 300);
         m_StressTolerance /= 100;
         m_OnFire = false;
-        int _random = Random.Range(0, m_Materials.Count);
-        this.gameObject.GetComponent<MeshRenderer>().material = m_Materials[_random];
+        int t_Material = Random.Range(0, m_Materials.Count);
+        this.gameObject.GetComponent<MeshRenderer>().material = m_Materials[t_Material];
 	}
 
     void OnDestroy() {
@@ -122,9 +122,9 @@ public class Unit : MonoBehaviour {
             if (m_StressMeter >= 100) {
                 GameObject.Find("Radio").GetComponent<Radio>().MaleScream();
 
-                Vector3 _temp = this.transform.position;
-                _temp.y = 12.0f;
-                Instantiate(m_Explosion, _temp, this.transform.rotation);
+                Vector3 t_Pos = this.transform.position;
+                t_Pos.y = 12.0f;
+                Instantiate(m_Explosion, t_Pos, this.transform.rotation);
                 Destroy(this.gameObject);
             }
         }
@@ -135,9 +135,9 @@ public class Unit : MonoBehaviour {
             m_StressMeter += Time.deltaTime;
             if (m_StressMeter >= 5) {
                 Destroy(m_MyFlame);
-                Vector3 _temp = this.transform.position;
-                _temp.y = 8;
-                Instantiate(m_FlameCorpse, _temp, this.transform.rotation);
+                Vector3 t_Pos = this.transform.position;
+                t_Pos.y = 8;
+                Instantiate(m_FlameCorpse, t_Pos, this.transform.rotation);
                 Destroy(this.gameObject);
 
             }
